@@ -571,7 +571,9 @@ public class GameController : MonoBehaviour
 			// Both the button and its target cell are marked. On the next move, makeMove clears
 			// unowned cells and resets the buttons.
 			actionButtons [availableMultiplier - 1].setGuiButtonColor(colorAvailable, Color.white);
-			mainGame.gridCells [availableMultiplier * mainGame.lastPlayerMove].setGuiCellColor (colorAvailable, Color.white);
+			if (mainGame.lastPlayerMove > 0) {
+				mainGame.gridCells [availableMultiplier * mainGame.lastPlayerMove].setGuiCellColor (colorAvailable, Color.white);
+			}
 		}
 
 	}

@@ -118,7 +118,7 @@ public class MainMenuSceneController : MonoBehaviour {
             panelMenuNav.transform.localPosition = new Vector3(0, 0);
             panelMenuNav.transform.position = new Vector3(half_w, height - header_h - space * 2 - nav_h / 2);
 
-            if (width / height == 0.6)
+            if (width / height == 0.6f)
             {
                 GameObject refPanelOnlineUsers = mainMenu.panelOnlineUsersCounter;
                 if (refPanelOnlineUsers != null)

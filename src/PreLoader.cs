@@ -79,6 +79,7 @@ public class PreLoader : MonoBehaviour {
 				SceneManager.LoadScene("MainMenu"); }
 		}
 
+		RequestBanner();
 		RequestInterstitial();
 	}
 
@@ -146,5 +147,6 @@ public class PreLoader : MonoBehaviour {
 	}
 
 	public void loadMenu(){
+		SceneManager.LoadScene("MainMenu");
 	}
 }
