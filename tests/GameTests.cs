@@ -61,7 +61,7 @@ public class GameTests
 			Example.run ("click Level" + level);
 			Example.run ("p1 3");
 			Assert.Equal (1, Play.mainGame ().currentPlayer);
-			Assert.Single (Play.mainGame ().gridCells.Where (c => c != null && c.getOwner () == 2));
+			Assert.Single (Play.mainGame ().gridCells, c => c != null && c.getOwner () == 2);
 
 			Play.playToEnd ();
 			string message = Play.text ("PopupTitle");
@@ -136,7 +136,7 @@ public class GameTests
 		Assert.Equal ("Pick any number from 1 to 9 to start", Play.text ("TutorialMessage"));
 		Example.run ("p1 3");
 		Assert.Equal ("Now pick a number: its product with the opponent's pick claims that cell for you", Play.text ("TutorialMessage"));
-		Assert.Single (Play.mainGame ().gridCells.Where (c => c != null && c.getOwner () == 2));
+		Assert.Single (Play.mainGame ().gridCells, c => c != null && c.getOwner () == 2);
 
 		Play.playToEnd ();
 		Assert.Equal ("", Play.text ("TutorialMessage"));
@@ -146,7 +146,7 @@ public class GameTests
 		Example.run ("click ButtonReturnMenu");
 		Example.run ("click howToPlay");
 		Play.playToEnd ();
-		Assert.Single (Host.log.Where (l => l.Contains ("Demo Completed")));
+		Assert.Single (Host.log, l => l.Contains ("Demo Completed"));
 	}
 
 	[Fact]
