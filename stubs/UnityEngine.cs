@@ -580,7 +580,7 @@ namespace UnityEngine
 	public static class Host
 	{
 		public const float frameTime = 0.05f;
-		public static float time;
+		internal static float time;
 		public static List<string> log = new List<string> ();
 		internal static List<GameObject> roots = new List<GameObject> ();
 		internal static List<Coroutine> coroutines = new List<Coroutine> ();
@@ -694,7 +694,6 @@ namespace UnityEngine
 			foreach (GameObject o in roots.Where (o => !o.keptOnLoad).ToList ()) {
 				o.destroy ();
 			}
-			coroutines.RemoveAll (c => c.owner == null);
 			SceneManager.activeScene = name;
 			waking = new List<MonoBehaviour> ();
 			scenes [name] ();
