@@ -342,11 +342,9 @@ public class GameController : MonoBehaviour
 				buttonAvailableMoves.GetComponentInChildren<Text> ().text = languageHelper.getTranslatedString ("maingame_hint_available") + " x " + players [mainGame.currentPlayer].hintCountAvailable;
 			}
 
-			// Disabling the Button component at a zero count stops clicks even while interactable
-			// is set to true.
-			if (players [mainGame.currentPlayer].hintCountAvailable == 0) {
-				buttonAvailableMoves.enabled = false;
-			}
+			// Disabling the Button component at the current player's zero count stops clicks even
+			// while interactable is set to true; a player with hints left enables it again.
+			buttonAvailableMoves.enabled = players [mainGame.currentPlayer].hintCountAvailable != 0;
 		} 
 		if (buttonFatalMoves != null) {
 			buttonFatalMoves.interactable = status;
@@ -354,9 +352,7 @@ public class GameController : MonoBehaviour
 				buttonFatalMoves.GetComponentInChildren<Text> ().text = languageHelper.getTranslatedString ("maingame_hint_fatal") + " x " + players [mainGame.currentPlayer].hintCountDangerous;
 			}
 
-			if (players [mainGame.currentPlayer].hintCountDangerous == 0) {
-				buttonFatalMoves.enabled = false;
-			}
+			buttonFatalMoves.enabled = players [mainGame.currentPlayer].hintCountDangerous != 0;
 		} 
 		
 		if (buttonAutoMove != null) {
@@ -365,9 +361,7 @@ public class GameController : MonoBehaviour
 				buttonAutoMove.GetComponentInChildren<Text> ().text = languageHelper.getTranslatedString ("maingame_hint_auto") + " x " + players [mainGame.currentPlayer].hintCountAutoMove;
 			}
 
-			if (players [mainGame.currentPlayer].hintCountAutoMove == 0) {
-				buttonAutoMove.enabled = false;
-			}
+			buttonAutoMove.enabled = players [mainGame.currentPlayer].hintCountAutoMove != 0;
 		}
 
 	}
@@ -1428,9 +1422,7 @@ public class GameController : MonoBehaviour
 						continue;
 					}
 
-					if (tempRow == 0 && tempCol == 0) {
-						availableNeighborCount++;
-					}
+					availableNeighborCount++;
 				}
 			}
 

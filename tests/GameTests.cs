@@ -127,6 +127,7 @@ public class GameTests
 		Example.run ("click ButtonAutoMove");
 		Assert.Equal (2, Play.mainGame ().currentPlayer);
 		Assert.Equal (8, Play.mainGame ().gridCells.Count (c => c != null && c.getOwner () != 0));
+		Assert.True (Play.responds ("ButtonAvailableMoves"));
 	}
 
 	[Fact]
