@@ -60,7 +60,7 @@ public class MainMenuSceneController : MonoBehaviour {
 	}
 
     void checkScreenSize() {
-        float ratio = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / Screen.height;
         // Layout reruns only when the aspect ratio changes, not on every frame.
         if (ratio != screenRatio)
         {
@@ -132,14 +132,14 @@ public class MainMenuSceneController : MonoBehaviour {
             }
 
             int ind = 1;
-            float ipply_h = nav_h / 9;
+            float row_h = nav_h / 9;
             // GetComponentInChildren returns the panel's own RectTransform, so this loops over its
             // direct children.
             foreach (RectTransform child in panelMenuNav.gameObject.GetComponentInChildren<RectTransform>()) {
-                child.sizeDelta = new Vector2(nav_w / 3 * 2, ipply_h);
+                child.sizeDelta = new Vector2(nav_w / 3 * 2, row_h);
                 // Rows fill the odd slots 1, 3, 5 of nine. With nav_h 900, the centres are at 300,
                 // 100 and -100.
-                child.localPosition = new Vector3(0, nav_h / 2 - ipply_h / 2 - ipply_h * ind);
+                child.localPosition = new Vector3(0, nav_h / 2 - row_h / 2 - row_h * ind);
                 ind = ind + 2;
             }
         }
