@@ -462,11 +462,7 @@ public class GameController : MonoBehaviour
 	 */
 	public bool checkGameResult ()
 	{
-		bool result = false;
-		GridElement cell;
-		foreach (GridElement gridItem in mainGame.gridMatrix) {
-
-			cell = gridItem;
+		foreach (GridElement cell in mainGame.gridMatrix) {
 
 
 			// fetch only current player elements
@@ -515,7 +511,7 @@ public class GameController : MonoBehaviour
 
 		}
 
-		return result;
+		return false;
 	}
 
 	/**
@@ -678,11 +674,7 @@ public class GameController : MonoBehaviour
 	public List<int> findFatalCells (int player)
 	{
 		List<int> fatalCells = new List<int> ();
-		int opPlayer = (player == 1 ? 2 : 1);
-		GridElement cell;
-		foreach (GridElement gridItem in mainGame.gridMatrix) {
-
-			cell = gridItem;
+		foreach (GridElement cell in mainGame.gridMatrix) {
 
 
 				if ( cell.getOwner() != player) {
@@ -1052,10 +1044,7 @@ public class GameController : MonoBehaviour
 
 		List<GridElement> cellsOwned = new List<GridElement> ();
 
-		GridElement cell;
-		foreach (GridElement gridItem in mainGame.gridMatrix) {
-
-			cell = gridItem;
+		foreach (GridElement cell in mainGame.gridMatrix) {
 
 
 			if (cell.getOwner () == player) {
@@ -1108,9 +1097,7 @@ public class GameController : MonoBehaviour
 	public int decideAsBotLevel_1 ()
 	{
 		List<int> availableMoves = findAvailableMultipliers ();
-		int result = selectRandomAvailableMove (availableMoves);
-
-		return result;
+		return selectRandomAvailableMove (availableMoves);
 	}
 
 	/**
@@ -1120,8 +1107,7 @@ public class GameController : MonoBehaviour
 	 */
 	public int decideAsBotLevel_2 ()
 	{
-		int bestMove = 0;
-		bestMove = checkForFirstMove ();
+		int bestMove = checkForFirstMove ();
 
 		if (bestMove > 0) {
 			return bestMove;
@@ -1168,8 +1154,7 @@ public class GameController : MonoBehaviour
 	 */
 	public int decideAsBotLevel_3 ()
 	{
-		int bestMove = 0;
-		bestMove = checkForFirstMove ();
+		int bestMove = checkForFirstMove ();
 
 		if (bestMove > 0) {
 			return bestMove;
@@ -1211,8 +1196,7 @@ public class GameController : MonoBehaviour
 	 */
 	public int decideAsBotLevel_Master ()
 	{
-		int bestMove = 0;
-		bestMove = checkForFirstMove ();
+		int bestMove = checkForFirstMove ();
 		if (bestMove > 0) {
 			return bestMove;
 		}
@@ -1526,9 +1510,7 @@ public class GameController : MonoBehaviour
 	{
 		
 		int rotation = 180;
-		GridElement cell;
-		foreach (GridElement gridItem in mainGame.gridMatrix) {
-			cell = gridItem;
+		foreach (GridElement cell in mainGame.gridMatrix) {
 			cell.getGridGameObject().transform.FindChild ("Text").transform.Rotate (0, 0, rotation);
 		}
 		actionButtonsGroupP1.transform.Rotate (0, 0, rotation);
