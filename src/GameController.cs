@@ -1271,14 +1271,14 @@ public class GameController : MonoBehaviour
 			// next pass reads the right-hand column from top to bottom. Repeating this lists the
 			// cells in a clockwise spiral from the outer ring inward, so the last entries are the
 			// centre cells.
-			GridElement[,] backup = new GridElement[cols, rows - 1];
+			GridElement[,] remainingGrid = new GridElement[cols, rows - 1];
 			for (int j = 0; j < cols; j++) {
 				for (int i = 0; i < rows - 1; i++) {
-					backup [j, i] = gridCells [i + 1, cols - 1 - j];
+					remainingGrid [j, i] = gridCells [i + 1, cols - 1 - j];
 					
 				}
 			}
-			gridCells = backup;
+			gridCells = remainingGrid;
 
 		}
 		// Walking backwards tries the centre cells first. A cell qualifies only if it is free and
