@@ -44,9 +44,8 @@ public class AutoGridLayout : GridLayoutGroup
 
         float fitX = rectTransform.rect.width - ((col - 1) * spacing.x) - (padding.right + padding.left);
 
-        Vector2 sizes = new Vector2(fitX / col, fitY / row);
         // Overwrites any cell size set in the inspector on every horizontal layout pass.
-        cellSize = sizes;
+        cellSize = new Vector2(fitX / col, fitY / row);
     }
 
 
